@@ -13,6 +13,7 @@ public class CachingLoad : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		print ("....CachingLoad...");
+		StartCoroutine (DownloadAndCache ());
 	}
 
 

@@ -55,7 +55,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
@@ -120,7 +119,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }

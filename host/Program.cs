@@ -51,7 +51,10 @@ public static class Program
                 case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0f); break;
                 case "hit": Find(words[1]).SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Find(words[2]) }); break;
                 case "trigger": Find(words[1]).SendMessage("OnTriggerEnter2D", Find(words[2]).GetComponent<Collider2D>()); break;
-                case "wait": for (float waited = 0f; waited < Number(words[1]); waited += 0.02f) Engine.Frame(); return;
+                case "wait":
+                    float seconds = Number(words[1]);
+                    for (float waited = 0f; waited < seconds; waited += 0.02f) Engine.Frame();
+                    return;
                 case "show": Show(Find(words[1])); break;
                 default: Console.WriteLine("unknown command: " + line); return;
             }

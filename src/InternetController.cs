@@ -26,10 +26,10 @@ public class InternetController : MonoBehaviour
 	{
 		print ("connection to net....");
 		// get device id
-			url = url+ "&DeviceId=" + SystemInfo.deviceUniqueIdentifier;
+			url = url+ "&DeviceId=" + Uri.EscapeDataString (SystemInfo.deviceUniqueIdentifier);
 			url = url + "&DeviceType=" + SystemInfo.deviceType;
 		// get os
-			url = url + "&OperatingSystem=" + SystemInfo.operatingSystem;
+			url = url + "&OperatingSystem=" + Uri.EscapeDataString (SystemInfo.operatingSystem);
 		
 		print (url);
 		// Constructing WWW sends the request; the reply is never awaited.

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading.Tasks;
+using System.Web;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -343,13 +344,16 @@ public class GameTests
         listener.Start();
         IWebProxy proxy = HttpClient.DefaultProxy;
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        string system = SystemInfo.operatingSystem;
+        SystemInfo.operatingSystem = "Linux 6.18.44 #1 SMP (aarch64)";
         NewGame();
         using TcpClient client = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
         string request = new StreamReader(client.GetStream()).ReadLine();
-        HttpClient.DefaultProxy = proxy;
+        (HttpClient.DefaultProxy, SystemInfo.operatingSystem) = (proxy, system);
         listener.Stop();
         Assert.Contains("GET http://games.example/games/insertUsers.php?UserName=player6&DeviceId=" + SystemInfo.deviceUniqueIdentifier
             + "&DeviceType=Desktop&OperatingSystem=", request);
+        Assert.Equal("Linux 6.18.44 #1 SMP (aarch64)", HttpUtility.ParseQueryString(new Uri(request.Split(' ')[1]).Query)["OperatingSystem"]);
     }
 
     [Fact]

@@ -92,7 +92,7 @@ namespace UnityEngine
             File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
         public static string deviceName => Environment.MachineName;
         public static DeviceType deviceType => DeviceType.Desktop;
-        public static string operatingSystem => RuntimeInformation.OSDescription;
+        public static string operatingSystem { get; set; } = RuntimeInformation.OSDescription;
     }
 
     /// <summary>A real HTTP GET (through the proxy setting, http_proxy) or a read of a file:// URL.</summary>

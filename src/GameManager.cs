@@ -252,8 +252,11 @@ public class GameManager : MonoBehaviour
 
             FileStream fileAgain = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
             System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
-            loadedplayerData = (PlayerData)bf2.Deserialize(fileAgain);
-            fileAgain.Close();
+            try {
+                loadedplayerData = (PlayerData)bf2.Deserialize(fileAgain);
+            } finally {
+                fileAgain.Close();
+            }
 
             score = loadedplayerData.score;
             levelReached = loadedplayerData.levelReached;

@@ -344,14 +344,19 @@ public class GameTests
         listener.Start();
         IWebProxy proxy = HttpClient.DefaultProxy;
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-        string system = SystemInfo.operatingSystem;
-        SystemInfo.operatingSystem = "Linux 6.18.44 #1 SMP (aarch64)";
+        (string device, string system) = (SystemInfo.deviceUniqueIdentifier, SystemInfo.operatingSystem);
+        (SystemInfo.deviceUniqueIdentifier, SystemInfo.operatingSystem) = ("registration-test", "Linux 6.18.44 #1 SMP (aarch64)");
         NewGame();
-        using TcpClient client = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
-        string request = new StreamReader(client.GetStream()).ReadLine();
-        (HttpClient.DefaultProxy, SystemInfo.operatingSystem) = (proxy, system);
+        // An earlier test's registration may still be on its way: wait for this game's own.
+        string request = "";
+        while (!request.Contains("DeviceId=registration-test&"))
+        {
+            using TcpClient client = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
+            request = new StreamReader(client.GetStream()).ReadLine();
+        }
+        (HttpClient.DefaultProxy, SystemInfo.deviceUniqueIdentifier, SystemInfo.operatingSystem) = (proxy, device, system);
         listener.Stop();
-        Assert.Contains("GET http://games.example/games/insertUsers.php?UserName=player6&DeviceId=" + SystemInfo.deviceUniqueIdentifier
+        Assert.Contains("GET http://games.example/games/insertUsers.php?UserName=player6&DeviceId=registration-test"
             + "&DeviceType=Desktop&OperatingSystem=", request);
         Assert.Equal("Linux 6.18.44 #1 SMP (aarch64)", HttpUtility.ParseQueryString(new Uri(request.Split(' ')[1]).Query)["OperatingSystem"]);
     }

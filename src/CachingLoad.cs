@@ -34,6 +34,9 @@ public class CachingLoad : MonoBehaviour {
 			// Load objects out of the bundle
 			AssetBundle myLoadedAssetBundle = www.assetBundle;
 		    UnityEngine.Object asset = myLoadedAssetBundle.mainAsset;
+			// Free the bundle's and the download's memory; the loaded asset stays.
+			myLoadedAssetBundle.Unload(false);
+			www.Dispose();
 	}
 	// Update is called once per frame
 	void Update () {

@@ -114,6 +114,8 @@ namespace UnityEngine
         public bool isDone => fetch.IsCompleted;
         public string error => fetch.IsFaulted ? fetch.Exception.InnerException.Message : null;
         public AssetBundle assetBundle => fetch.IsCompletedSuccessfully ? new AssetBundle() : null;
+        /// <summary>Nothing native is held here.</summary>
+        public void Dispose() { }
 
         /// <summary>Keeps what it fetched per URL and version; a failed fetch is tried again.</summary>
         public static WWW LoadFromCacheOrDownload(string url, int version)
@@ -133,5 +135,6 @@ namespace UnityEngine
     public class AssetBundle
     {
         public Object mainAsset;
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

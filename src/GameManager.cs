@@ -96,11 +96,11 @@ public class GameManager : MonoBehaviour
         if (levelNumberToAddToScrollBar <= 3) {
             levelsScrollBar.value = 1f;
         } else if (levelNumberToAddToScrollBar > 3 && levelNumberToAddToScrollBar <= 6) {
-            levelsScrollBar.value = (float)0.66543f;
+            levelsScrollBar.value = 0.66543f;
         } else if (levelNumberToAddToScrollBar > 6 && levelNumberToAddToScrollBar <= 9) {
-            levelsScrollBar.value = (float)0.331f;
+            levelsScrollBar.value = 0.331f;
         } else  {
-            levelsScrollBar.value = (float) 0f;
+            levelsScrollBar.value = 0f;
         }
 
         levelDrawLockOnNumberButton();

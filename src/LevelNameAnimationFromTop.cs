@@ -1,7 +1,7 @@
 using UnityEngine;
 public class LevelNameAnimationFromTop : MonoBehaviour {
 
-    private float timerValueInMillis;
+    private float timerValueInSeconds;
 
     private bool returnToTop;
     private bool hasWaitTimeEnded;
@@ -11,7 +11,7 @@ public class LevelNameAnimationFromTop : MonoBehaviour {
      * Use this for initialization
      * */
     void Start () {
-        timerValueInMillis = 0;
+        timerValueInSeconds = 0;
     }
 
     /**
@@ -47,17 +47,17 @@ public class LevelNameAnimationFromTop : MonoBehaviour {
 
     }
     /// <summary>
-    /// Counts seconds, not milliseconds, since deltaTime inside FixedUpdate is the fixed step. The
-    /// return starts after 5 seconds.
+    /// Counts seconds, since deltaTime inside FixedUpdate is the fixed step. The return starts after
+    /// 5 seconds.
     /// </summary>
     private void FixedUpdate()
     {
         
         
         if (hasWaitTimeEnded) { return; }
-        timerValueInMillis += Time.deltaTime;
+        timerValueInSeconds += Time.deltaTime;
         
-        if (timerValueInMillis >= 5) {
+        if (timerValueInSeconds >= 5) {
             hasWaitTimeEnded = true;
             returnToTop=true;
 

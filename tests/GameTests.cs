@@ -1,5 +1,5 @@
-// One test a job of the game, run through the host's scenes and commands as a player runs them,
-// then the rules of the save file.
+// One test for each thing the game does, run through the host's scenes and commands as a player
+// runs them, then the rules of the save file.
 using System;
 using System.IO;
 using System.Net;
